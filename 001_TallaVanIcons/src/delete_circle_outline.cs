@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+namespace TallaVan.Icons
+{
+public class delete_circle_outline : TallaVan.Base.IconBase
+{
+/// <summary>
+/// Resource name uses hyphens where the class name uses underscores.
+/// </summary>
+public delete_circle_outline()
+{
+	Source = "resource://TallaVan.Assets.Svg.delete-circle-outline.svg?assembly=TallaVan";
+}
+}
+}

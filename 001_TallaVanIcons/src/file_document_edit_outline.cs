@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+namespace TallaVan.Icons
+{
+public class file_document_edit_outline : TallaVan.Base.IconBase
+{
+/// <summary>
+/// Resource name uses hyphens where the class name uses underscores.
+/// </summary>
+public file_document_edit_outline()
+{
+	Source = "resource://TallaVan.Assets.Svg.file-document-edit-outline.svg?assembly=TallaVan";
+}
+}
+}

@@ -1,0 +1,14 @@
+using PhotoApp.LocalDatabase.Repository;
+
+namespace PhotoApp.LocalDatabase
+{
+    /// <summary>
+    /// Location and byte size of the local database.
+    /// </summary>
+    public interface IDataBaseAccess
+    {
+        string DatabasePath();
+
+        long DatabaseSize();
+    }
+}
