@@ -1,0 +1,10 @@
+namespace PhotoApp.Host
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            Phone.Init();
+        }
+    }
+}
