@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CalneVel.Enumerations;
 using System.Collections.Concurrent;
 using System.Resources;
 using LiteDB;

@@ -1,7 +1,5 @@
 using Syncfusion.SfImageEditor.XForms;
-using Syncfusion.XForms.ButtonView;
 using PhotoApp.LocalDatabase.Entry;
-using Syncfusion.SfNumericUpDown.XForms;
 using PhotoApp.Control.Output;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using PhotoApp.LocalDatabase.Repository;
 
 namespace PhotoApp.LocalDatabase
 {

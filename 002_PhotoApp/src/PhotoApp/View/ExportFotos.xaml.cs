@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
-using LocalDatabase.Network;
 
 using CalneVel.Xtra.Logging;
 using CalneVel.Xtra;
@@ -12,7 +11,6 @@ using CalneVel.Xtra;
 using PhotoApp.LocalDatabase.Entry;
 using PhotoApp.Navigation;
 using PhotoApp.ServerInterface;
-using PhotoApp.ServerInterface.Entry;
 using PhotoApp.Xtra;
 using PhotoApp.ViewModel;
 
@@ -119,7 +117,7 @@ namespace PhotoApp.View
         {
             try
             {
-                await ProjektItem.Upload(container.Item);
+                await container.Item.Upload(MyModel.Model);
                 container.Item.Uploaded = true;
             }
             catch (FileNotFoundException fex)

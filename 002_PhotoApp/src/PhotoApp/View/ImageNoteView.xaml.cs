@@ -1,5 +1,4 @@
 using System;
-using FFImageLoading.Forms;
 using PhotoApp.Xtra.Storage;
 using Syncfusion.SfImageEditor.XForms;
 using CalneVel.Xtra.Converter;

@@ -1,6 +1,5 @@
 using CalneVel.Navigation;
 using PhotoApp.Control;
-using PhotoApp.Model;
 using PhotoApp.Navigation;
 using PhotoApp.ViewModel;
 using System;

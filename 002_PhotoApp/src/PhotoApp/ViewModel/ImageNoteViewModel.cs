@@ -3,7 +3,6 @@ using CalneVel.Navigation;
 using PhotoApp.LocalDatabase.Entry;
 using PhotoApp.Navigation;
 using PhotoApp.Xtra;
-using PhotoApp.Xtra.Interfaces;
 using Xamarin.Forms;
 
 namespace PhotoApp.ViewModel

@@ -8,8 +8,6 @@ using TallaVan.Base;
 using TallaVan.Icons;
 
 using CalneVel.Control.Functions;
-using CalneVel.Local.Navigation;
-using CalneVel.Local.Ui;
 using CalneVel.Models;
 using CalneVel.Navigation;
 using CalneVel.Xtra.Imageing;

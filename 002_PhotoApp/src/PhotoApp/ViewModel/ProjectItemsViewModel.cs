@@ -6,8 +6,6 @@ using System.Windows.Input;
 using TallaVan.Icons;
 
 using CalneVel.Control.Functions;
-using CalneVel.Local.Navigation;
-using CalneVel.Local.Ui;
 using CalneVel.Models;
 using CalneVel.Navigation;
 
@@ -177,7 +175,7 @@ namespace PhotoApp.ViewModel
 
                                 // A full copy and a thumbnail are written to the cache, so the
                                 // item no longer depends on the plugin's file.
-                                FileHelper.SaveImageWithThumb(FileSystem.CacheDirectory, ms.ToArray(), out string filename, out string thumbnail, ResizedImageQuality: null, ThumbSize: AppSettings.NewCameraThumbnailSize);
+                                FileHelper.SaveImageWithThumb(FileSystem.CacheDirectory, ms.ToArray(), out string filename, out string thumbnail, image_orientation: null, thumbnailsize: AppSettings.NewCameraThumbnailSize);
 
                                 if (!AppSettings.CamaraSettings.SaveToAlbum)
                                 {
@@ -221,11 +219,14 @@ namespace PhotoApp.ViewModel
             {
                 // Each read rewrites PhotoFilename to the cache directory plus the last segment of
                 // ImagePath, starting with '/'. For example, ".../x/123.jpg" becomes
-                // CacheDirectory + "/123.jpg". An ImagePath without '/' keeps the whole string.
+                // CacheDirectory + "/123.jpg". An ImagePath without '/' keeps the whole string; an item
+                // without a photo (a voice note) keeps its names.
                 var ortedProjectItems = Model.ProjectItems.ViewCollection.OrderByDescending(x => x.CreationTime).ToList();
 
                 foreach (var Photo in ortedProjectItems)
                 {
+                    if (Photo.ImagePath == null)
+                        continue;
                     string imagepathlastword =  Photo.ImagePath.Substring(Photo.ImagePath.LastIndexOf('/'));
                     Photo.PhotoFilename = FileSystem.CacheDirectory + imagepathlastword;
                 }

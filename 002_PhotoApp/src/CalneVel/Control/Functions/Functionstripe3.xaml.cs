@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using CalneVel.Allgmein;
 
 namespace CalneVel.Control.Functions
 {

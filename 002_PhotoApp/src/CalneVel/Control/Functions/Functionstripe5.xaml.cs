@@ -1,4 +1,3 @@
-using CalneVel.Utils;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

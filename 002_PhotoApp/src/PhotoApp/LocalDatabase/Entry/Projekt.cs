@@ -1,5 +1,4 @@
 using CodexApiClient.Api.Models;
-using TallaVan.Xtras;
 using PhotoApp.Xtra.Storage;
 using System;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using CodexApiClient.Api.Models;
 using CodexApiClient.Api.Models.Geography;
-using TallaVan.Xtras;
 using PhotoApp.Models;
 using PhotoApp.ServerInterface;
 using PhotoApp.Xtra.Storage;
@@ -175,7 +174,7 @@ namespace PhotoApp.LocalDatabase.Entry
                 var item = new CodexApiClient.Api.Models.ProjektItem()
                 {
                     Textnote = TextNote,
-                    Itemtype = !string.IsNullOrEmpty(PhotoFilename) ? ProjektItemType.Photo : ProjektItemType.VoiceNote,
+                    Itemtype = !string.IsNullOrEmpty(PhotoFilename) ? CodexApiClient.Api.Models.ProjektItemType.Image : CodexApiClient.Api.Models.ProjektItemType.Voicememo,
                     Data = !string.IsNullOrEmpty(PhotoFilename) ? System.IO.File.ReadAllBytes(cacheImg) : System.IO.File.ReadAllBytes(System.IO.Path.Combine(FileSystem.CacheDirectory,VoicenoteFilename)), 
                     Location = ImageLatitude == null || ImageLonditude == null ? null : new CodexApiClient.Api.Models.Geography.Point() { Latitude = (decimal)ImageLatitude.Value, Longitude = (decimal)ImageLonditude.Value },
                     Creationtime = CreationTime,

@@ -1,5 +1,3 @@
-using TallaVan.Xtras;
-using PhotoApp.Xtra.Logging;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

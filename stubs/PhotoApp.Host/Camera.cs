@@ -1,0 +1,69 @@
+// Stand-in for the phone's camera renderer: a platform attaches one to each CameraView that enters
+// the page. On StartGrabPicture it hands the next picture of the folder PHOTOAPP_CAMERA (files in
+// name order) to EndGrabPicture; with no picture left (or no folder) nothing is captured.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using CalneVel.Control.Camera;
+using Xamarin.Forms;
+
+namespace PhotoApp.Host
+{
+    public static class PhoneCamera
+    {
+        private static readonly ConditionalWeakTable<CameraView, object> Attached = new ConditionalWeakTable<CameraView, object>();
+
+        /// <summary>Pictures already taken, per camera folder.</summary>
+        private static readonly Dictionary<string, int> Taken = new Dictionary<string, int>();
+
+        /// <summary>Attaches the camera to every CameraView that enters the element, as a platform creates renderers.</summary>
+        public static void Watch(Element root)
+        {
+            root.DescendantAdded += (s, e) =>
+            {
+                if (e.Element is CameraView view)
+                    Attach(view);
+            };
+        }
+
+        /// <summary>Attaches the camera to the view; a view is attached once.</summary>
+        public static void Attach(CameraView view)
+        {
+            lock (Attached)
+            {
+                if (Attached.TryGetValue(view, out _))
+                    return;
+                Attached.Add(view, null);
+            }
+            view.GrabPicture += angle =>
+            {
+                byte[] picture = NextPicture();
+                if (picture != null)
+                    view.EndGrabPicture(picture, angle);
+            };
+        }
+
+        /// <summary>The next picture of PHOTOAPP_CAMERA, or null when none is left.</summary>
+        private static byte[] NextPicture()
+        {
+            string folder = Environment.GetEnvironmentVariable("PHOTOAPP_CAMERA");
+            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+                return null;
+            folder = Path.GetFullPath(folder);
+            string[] pictures = Directory.GetFiles(folder)
+                .Where(f => new[] { ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(f).ToLowerInvariant()))
+                .OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal)
+                .ToArray();
+            lock (Taken)
+            {
+                Taken.TryGetValue(folder, out int taken);
+                if (taken >= pictures.Length)
+                    return null;
+                Taken[folder] = taken + 1;
+                return File.ReadAllBytes(pictures[taken]);
+            }
+        }
+    }
+}
