@@ -15,9 +15,6 @@ namespace PhotoApp.Host
     {
         private static readonly ConditionalWeakTable<CameraView, object> Attached = new ConditionalWeakTable<CameraView, object>();
 
-        /// <summary>Pictures already taken, per camera folder.</summary>
-        private static readonly Dictionary<string, int> Taken = new Dictionary<string, int>();
-
         /// <summary>Attaches the camera to every CameraView that enters the element, as a platform creates renderers.</summary>
         public static void Watch(Element root)
         {
@@ -39,31 +36,11 @@ namespace PhotoApp.Host
             }
             view.GrabPicture += angle =>
             {
-                byte[] picture = NextPicture();
+                // One camera: the same queue of pictures as Plugin.Media's TakePhotoAsync.
+                string picture = Plugin.Media.CameraFolder.NextPicture();
                 if (picture != null)
-                    view.EndGrabPicture(picture, angle);
+                    view.EndGrabPicture(File.ReadAllBytes(picture), angle);
             };
-        }
-
-        /// <summary>The next picture of PHOTOAPP_CAMERA, or null when none is left.</summary>
-        private static byte[] NextPicture()
-        {
-            string folder = Environment.GetEnvironmentVariable("PHOTOAPP_CAMERA");
-            if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
-                return null;
-            folder = Path.GetFullPath(folder);
-            string[] pictures = Directory.GetFiles(folder)
-                .Where(f => new[] { ".jpg", ".jpeg", ".png" }.Contains(Path.GetExtension(f).ToLowerInvariant()))
-                .OrderBy(f => Path.GetFileName(f), StringComparer.Ordinal)
-                .ToArray();
-            lock (Taken)
-            {
-                Taken.TryGetValue(folder, out int taken);
-                if (taken >= pictures.Length)
-                    return null;
-                Taken[folder] = taken + 1;
-                return File.ReadAllBytes(pictures[taken]);
-            }
         }
     }
 }
