@@ -25,9 +25,12 @@ namespace PhotoApp.Tests
             Url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            // tests/bin/<Configuration>/net10.0 -> stubs/CodexServer/bin/<Configuration>/net10.0
+            // tests/bin/<Configuration>/net10.0 -> stubs/CodexServer/bin/<Configuration>/net10.0, or with
+            // --artifacts-path: <artifacts>/bin/PhotoApp.Tests/<config> -> <artifacts>/bin/CodexServer/<config>
             var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-            string dll = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "CodexServer", "bin", output.Parent.Name, output.Name, "CodexServer.dll");
+            string dll = Path.Combine(output.Parent.Parent.FullName, "CodexServer", output.Name, "CodexServer.dll");
+            if (!File.Exists(dll))
+                dll = Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "CodexServer", "bin", output.Parent.Name, output.Name, "CodexServer.dll");
             var start = new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {Url}") { RedirectStandardOutput = true, UseShellExecute = false };
             start.Environment["CODEXSERVER_DATA"] = dataFolder;
             _process = Process.Start(start);

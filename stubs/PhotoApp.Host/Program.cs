@@ -28,9 +28,20 @@ namespace PhotoApp.Host
             {
                 App = new App(new GalleryPicker());
                 PhoneCamera.Watch(App.MainPage);
-                // A platform enables the page once its renderer exists; alerts wait for that.
-                typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(App.MainPage, true);
+                // A platform enables each element once its renderer exists (alerts wait for the
+                // page's) and lays the page out at the screen's size; changes then re-lay it out.
+                var enabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                void Enable(Element element)
+                {
+                    if (element is VisualElement visual)
+                        enabled.SetValue(visual, true);
+                    foreach (Element child in ((IElementController)element).LogicalChildren)
+                        Enable(child);
+                }
+                Enable(App.MainPage);
+                App.MainPage.DescendantAdded += (sender, e) => Enable(e.Element);
                 ((IPageController)App.MainPage).SendAppearing();
+                App.MainPage.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
             });
             if (!WaitFor(() => ((MainPage)App.MainPage)._rendered))
                 throw new TimeoutException("the app showed no screen");

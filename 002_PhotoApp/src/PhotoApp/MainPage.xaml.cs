@@ -181,6 +181,10 @@ namespace PhotoApp
                             (content.View as ProjectItemImageView).Dispose();
                             content.View = new ProjectItemImageView();
                         }
+                        // The camera view is kept, so pictures of a visit that was cancelled or
+                        // left are discarded before the next one.
+                        if (content.Type == Viewtype.PhotoCamera)
+                            (content.View as PhotoCameraView).ResetCameraView();
                         // Als letztes die Anzeige des Content umschalten.
                         appDrawer.Brand = false;
                         // An open popup forces TransitionDirection.None, so the content behind it

@@ -67,6 +67,8 @@ namespace PhotoApp.ViewModel
                 // This throws when param is not a Projekt. The catch logs the error and leaves the
                 // title unchanged.
                 _displayTitel = CurrentProjekt.Suchbegriff;
+                // The list, the export and the deletion of sent items take this project's items.
+                Model.ProjectItems.FilterView(CurrentProjekt.IDProjekt.ToString());
 
                 base.OnEnter(caller, param);
 

@@ -42,6 +42,8 @@ namespace PhotoApp.ViewModel
         {
             _player.Stop();
             PlayerState = Soundplayerstate.None;
+            // Cleared, so the next entry re-reads the item (a photo sent since then has no delete).
+            CurrentProjectItem = null;
             base.OnLeave(destination);
         }
 
