@@ -95,6 +95,23 @@ namespace PhotoApp.Tests
         }
 
         [Fact]
+        public void OnTheDemoDeviceTheUploadIsOnlySimulated()
+        {
+            using var server = new CodexServerProcess(Path.Combine(DataFolder, "server"), "[{\"Id\":11,\"PrjNr\":\"1042\",\"Suchbegriff\":\"Neubau Halle\",\"Reparatur\":false}]");
+            Start();
+            server.SaveAddressInApp();
+            Tap(ButtonWithText("Demo Modus"));
+            WaitFor(() => ViewModel<ProjectViewModel>().ViewProjects.Count == 1, "the server's project");
+            ProjektItem photo = AddItem(11, "Demo", photo: true, voice: false);
+            TapExport();
+            Tap(Run(() => Rows().Single().View));
+            TapExport();
+            WaitFor(() => Drawer.ViewContent.BindingContext is ProjectViewModel, "Projekte after the export");
+            Assert.True(photo.Uploaded);
+            Assert.False(Directory.Exists(Path.Combine(server.DataFolder, "items")));
+        }
+
+        [Fact]
         public void ServerErrorsAreShownStopAfterTheFourthAndAnUnreachableServerStopsTheUpload()
         {
             using var server = StartUnlockedWithServer();
