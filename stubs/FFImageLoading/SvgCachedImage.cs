@@ -92,8 +92,6 @@ namespace FFImageLoading.Svg.Forms
         private static string Read(string source)
         {
             const string scheme = "resource://";
-            if (!source.StartsWith(scheme))
-                return File.ReadAllText(source);
             string[] parts = source.Substring(scheme.Length).Split('?');
             string assemblyName = parts.Skip(1).SelectMany(x => x.Split('&')).Where(x => x.StartsWith("assembly=")).Select(x => x.Substring(9)).First();
             Assembly assembly = Assembly.Load(new AssemblyName(assemblyName));

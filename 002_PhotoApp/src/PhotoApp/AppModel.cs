@@ -14,12 +14,9 @@ namespace PhotoApp
     {
         public AppModel(Provider<Viewtype> navigation)
         {
-            Navigation = navigation;
             Projekte = new SyncronizedObservableCollection<Projekt>();
             ProjectItems = new SyncronizedObservableCollection<ProjektItem>();
         }
-
-        public Provider<Viewtype> Navigation { get; }
 
         public SyncronizedObservableCollection<Projekt> Projekte { get; }
 
