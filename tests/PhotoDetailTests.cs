@@ -48,7 +48,7 @@ namespace PhotoApp.Tests
             Assert.Equal("Details", Title);
         }
 
-        private static SKSizeI Size(string jpeg)
+        internal static SKSizeI Size(string jpeg)
         {
             using var bitmap = SKBitmap.Decode(jpeg);
             return new SKSizeI(bitmap.Width, bitmap.Height);

@@ -119,15 +119,24 @@ namespace PhotoApp.Tests
         {
             string camera = Path.Combine(DataFolder, "camera");
             foreach (string name in new[] { "1.jpg", "2.jpg", "3.jpg" })
-                Picture(camera, name, 640, 480, SKColors.Blue);
+                Picture(camera, name, 1200, 800, SKColors.Blue);
             Phone(camera, null, null);
             OpenProject();
             Run(() => AppSettings.UseMultiCameraModul = false);
+            void PhotoSize(int percent) => Run(() =>
+            {
+                PhotoApp.Models.CameraOption settings = AppSettings.CamaraSettings;
+                settings.CustomPhotoSize = percent;
+                AppSettings.CamaraSettings = settings;
+            });
 
+            PhotoSize(50);
             Answer("Einzelphoto");
             TapFunction("Neues Photo");
-            Assert.Single(Rows);
+            string half = Assert.Single(Rows).PhotoFilename;
+            Assert.Equal(new SKSizeI(600, 400), PhotoDetailTests.Size(half));
             // Captures go on until the camera is cancelled (no picture left).
+            PhotoSize(100);
             Answer("mehrere Photos");
             TapFunction("Neues Photo");
             List<ProjektItem> rows = Rows;
@@ -136,6 +145,8 @@ namespace PhotoApp.Tests
             {
                 AssertInCache(item);
                 Assert.Null(item.ImageLatitude);
+                if (item.PhotoFilename != half)
+                    Assert.Equal(new SKSizeI(1200, 800), PhotoDetailTests.Size(item.PhotoFilename));
             }
             Assert.DoesNotContain("Wir verarbeiten Ihr Bild ...", Texts);
         }

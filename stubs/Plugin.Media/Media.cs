@@ -2,15 +2,17 @@
 // A capture hands over the next picture of the folder that PHOTOAPP_CAMERA names (*.jpg, *.jpeg,
 // *.png in ordinal name order), each picture once per process: the pictures handed over are kept
 // in a static set, so the next capture takes the first one by name not yet in it, and a new process
-// starts again at the first. The picture is copied as it is (full size, not re-encoded) into
-// Pictures below the app data folder, where the app may delete it; none left (or no folder) is a
-// cancelled capture (null).
+// starts again at the first. Like the phone's camera, it writes the picture as JPEG at
+// CompressionQuality (taken as given), scaled to CustomPhotoSize percent when PhotoSize is Custom
+// (else at full size), into Pictures below the app data folder, where the app may delete it; none
+// left (or no folder) is a cancelled capture (null).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Plugin.Media.Abstractions;
+using SkiaSharp;
 
 namespace Plugin.Media.Abstractions
 {
@@ -76,8 +78,15 @@ namespace Plugin.Media
             if (picture == null)
                 return Task.FromResult<MediaFile>(null);
             string folder = Directory.CreateDirectory(Path.Combine(Xamarin.Essentials.AppData.Folder, "Pictures")).FullName;
-            string copy = Path.Combine(folder, $"IMG_{Guid.NewGuid():N}{Path.GetExtension(picture)}");
-            File.Copy(picture, copy);
+            string copy = Path.Combine(folder, $"IMG_{Guid.NewGuid():N}.jpg");
+            using (SKBitmap original = SKBitmap.Decode(picture))
+            {
+                int percent = options.PhotoSize == PhotoSize.Custom ? options.CustomPhotoSize : 100;
+                var info = new SKImageInfo(Math.Max(1, original.Width * percent / 100), Math.Max(1, original.Height * percent / 100));
+                using (SKBitmap scaled = original.Resize(info, new SKSamplingOptions(SKFilterMode.Linear)))
+                using (SKData data = scaled.Encode(SKEncodedImageFormat.Jpeg, options.CompressionQuality))
+                    File.WriteAllBytes(copy, data.ToArray());
+            }
             return Task.FromResult(new MediaFile(copy));
         }
     }

@@ -23,7 +23,7 @@ namespace PhotoApp.Models
             Cropping = false,
             Compression = 25,
             CustomPhotoSize = 100,
-            PhotoSize = Plugin.Media.Abstractions.PhotoSize.Full
+            PhotoSize = Plugin.Media.Abstractions.PhotoSize.Custom
         };
 
         public static readonly ImageEditorSettings STDIMAGEEDITOR = new ImageEditorSettings
