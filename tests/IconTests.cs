@@ -28,8 +28,10 @@ namespace PhotoApp.Tests
                 icon.IconColor = null;
                 Assert.Empty(icon.Transformations);
 
-                // The phone is Android at density 2.625: no HQ display, the low-quality size is doubled on load.
+                // The phone is Android at density 2.625, a high-density display: without an HQ size
+                // the low-quality size is doubled on load, and reloading does not double it again.
                 icon.LQSize = 12;
+                icon.ReloadImage();
                 icon.ReloadImage();
                 Assert.Equal(24, icon.WidthRequest);
                 Assert.Equal(24, icon.HeightRequest);
@@ -39,7 +41,12 @@ namespace PhotoApp.Tests
                 Assert.Equal(icon.Source, copy.Source);
                 Assert.Null(copy.IconColor);
                 Assert.Empty(copy.Transformations);
-                Assert.Equal(48, copy.WidthRequest);
+                Assert.Equal(24, copy.WidthRequest);
+
+                // With both sizes set, the high-density display takes the HQ size, halved on Android.
+                copy.HQSize = 40;
+                copy.ReloadImage();
+                Assert.Equal(20, copy.WidthRequest);
             });
         }
 
@@ -50,7 +57,13 @@ namespace PhotoApp.Tests
             {
                 var icons = typeof(TallaVan.Base.IconBase).Assembly.GetTypes().Where(t => t.Namespace == "TallaVan.Icons");
                 foreach (var type in icons)
-                    Assert.Contains("<svg", ((TallaVan.Base.IconBase)System.Activator.CreateInstance(type)).SvgData);
+                {
+                    var icon = (TallaVan.Base.IconBase)System.Activator.CreateInstance(type);
+                    Assert.Contains("<svg", icon.SvgData);
+                    // Each icon loads the SVG of its own name (menue loads menu.svg).
+                    string name = type.Name == "menue" ? "menu" : type.Name.Replace('_', '-');
+                    Assert.Contains(".Svg." + name + ".svg", icon.Source);
+                }
             });
         }
     }

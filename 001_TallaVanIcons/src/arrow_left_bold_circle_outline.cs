@@ -8,7 +8,7 @@ public class arrow_left_bold_circle_outline : TallaVan.Base.IconBase
 /// </summary>
 public arrow_left_bold_circle_outline()
 {
-	Source = "resource://TallaVan.Assets.Svg.arrow-left-bold-outline.svg?assembly=TallaVan";
+	Source = "resource://TallaVan.Assets.Svg.arrow-left-bold-circle-outline.svg?assembly=TallaVan";
 }
 }
 }

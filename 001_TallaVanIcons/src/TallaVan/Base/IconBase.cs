@@ -49,7 +49,7 @@ namespace TallaVan.Base
             // Display info can throw when it is unavailable; in that case isRetina stays false.
             try
             {
-                isRetina = Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Density < 2;
+                isRetina = Xamarin.Essentials.DeviceDisplay.MainDisplayInfo.Density >= 2;
 
 
             }
@@ -60,23 +60,25 @@ namespace TallaVan.Base
 
             try
             {
+                double hqSize = HQSize;
+                double lqSize = LQSize;
                 if (Xamarin.Essentials.DeviceInfo.Platform == Xamarin.Essentials.DevicePlatform.Android)
                 {
-                    HQSize = HQSize / 2;
-                    LQSize = LQSize * 2;
+                    hqSize = HQSize / 2;
+                    lqSize = LQSize * 2;
                 }
 
 
                 // A size of zero, the default, leaves WidthRequest and HeightRequest untouched.
-                if (isRetina && HQSize > 0)
+                if (isRetina && hqSize > 0)
                 {
-                    WidthRequest = HQSize;
-                    HeightRequest = HQSize;
+                    WidthRequest = hqSize;
+                    HeightRequest = hqSize;
                 }
-                else if (LQSize > 0)
+                else if (lqSize > 0)
                 {
-                    WidthRequest = LQSize;
-                    HeightRequest = LQSize;
+                    WidthRequest = lqSize;
+                    HeightRequest = lqSize;
                 }
             }
             catch
