@@ -145,13 +145,14 @@ namespace CalneVel.Navigation
                 {
                     if (this.current_view.ViewModel.IsPopup == true)
                     {
-                        // A popup is closed without touching history; the view below becomes
-                        // current again without being shown anew.
+                        // A popup is closed; the view below becomes current again without being
+                        // shown anew, and its entry leaves the history.
                         this.current_view.ViewModel.OnLeave(this.current_view.Type);
                         this.ClosePopUp();
                         XView<EViewType> t = this.current_view;
                         // Throws on an empty history; the catch then only logs.
                         this.current_view = this.views.Single(x => x.Type.Equals(this.view_history.Last()));
+                        PopFromBackstack();
                         this.current_view.ViewModel.OnEnter(t.Type, null);
                     }
                     else

@@ -13,9 +13,10 @@ namespace CalneVel.Control.Navigation
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
-            // Keeps the right tap column as wide as the function button after every size pass; the
-            // guard skips the -1 or 0 width the button has before it is measured.
-            if (functionbutton.Width > 0)
+            // Keeps the right tap column as wide as the function button after every size pass while
+            // the right button is offered (a hidden one keeps its zero width); the guard skips the
+            // -1 or 0 width the button has before it is measured.
+            if (functionbutton.Width > 0 && rightbutton.Opacity > 0)
             {
                 NavTouchHandler.ColumnDefinitions[2].Width = functionbutton.Width;
             }
@@ -38,7 +39,7 @@ namespace CalneVel.Control.Navigation
 
         protected override void ChangeVisualState()
         {
-            if (functionbutton.Width > 0)
+            if (functionbutton.Width > 0 && rightbutton.Opacity > 0)
             {
                 NavTouchHandler.ColumnDefinitions[2].Width = functionbutton.Width;
             }

@@ -10,12 +10,13 @@ namespace CalneVel.Control.Navigation
 	public partial class SyncHeader : ContentView
 	{
 		/// <summary>
-		/// Guards only the flag itself; the spin loop on a worker thread reads it while UI calls
-		/// write it.
+		/// Guards only the flag itself.
 		/// </summary>
 		private readonly object locker = new object();
 
 		private bool _syncRunning = false;
+		// True while a spin loop runs, so a second start does not begin another loop.
+		private bool _spinning = false;
 		private bool syncRunning
 		{
 			get {
@@ -30,8 +31,8 @@ namespace CalneVel.Control.Navigation
 				{
 					_syncRunning = value;
 				};
-                // Runs on every set, including false; a loop started by a false write exits at
-                // once because its first check fails.
+                // Runs on every set, including false; it starts a loop only when none is running,
+                // and a loop started by a false write exits at once because its first check fails.
                 syncChanged();
 			}
 		}
@@ -77,12 +78,16 @@ namespace CalneVel.Control.Navigation
         }
 
 		/// <summary>
-		/// The spin loop keeps turning the sync icon one full turn every 1500 ms until the flag
-		/// turns false, then stops after the current turn.
+		/// The spin loop keeps turning the sync icon one full turn every 1500 ms on the UI thread
+		/// until the flag turns false, then stops after the current turn. A loop that is still
+		/// turning carries on when the flag turns true again.
 		/// </summary>
 		private void syncChanged()
 		{
-			Task.Run(async () =>
+			if (_spinning)
+				return;
+			_spinning = true;
+			Device.BeginInvokeOnMainThread(async () =>
 			{	
 				while (syncRunning)
 				{
@@ -91,6 +96,7 @@ namespace CalneVel.Control.Navigation
 					// movement from -360.
 					icon_sync_sync.Rotation = 0;
 				}
+				_spinning = false;
 			});
 		}
 
