@@ -4,6 +4,7 @@ using System.Linq;
 using CalneVel.Control.Navigation;
 using PhotoApp.Host;
 using PhotoApp.LocalDatabase.Entry;
+using PhotoApp.Control.Output;
 using PhotoApp.Models;
 using PhotoApp.ViewModel;
 using PhotoApp.Xtra.Storage;
@@ -77,6 +78,25 @@ namespace PhotoApp.Tests
                 Assert.True(vm.Appsettings_ImageEditor_SaveToAlbum);
             });
             WaitFor(() => Find<Entry>(Content).Text == "http://127.0.0.1:5999", "the saved address");
+
+            // The quality slider may store a compression that the picker does not list.
+            Run(() => Find<Slider>(Content).Value = 80);
+            Assert.Equal(80, Run(() => vm.Camera_Compression));
+            Assert.Null(Run(() => vm.Appsettings_Camera_Compression));
+        }
+
+        [Fact]
+        public void LabelsScaleFromTheirOwnSizeAndAreNotKeptAlive()
+        {
+            var vm = StartAndOpenInfo();
+            XamLabel label = Run(() => new XamLabel { FontSize = 14 });
+            Run(() =>
+            {
+                vm.FontFactor = 1.5;
+                vm.FontFactor = 2;
+            });
+            Assert.Equal(28, Run(() => label.FontSize));
+            Assert.True(Collected(() => new XamLabel { FontSize = 14 }));
         }
 
         [Fact]

@@ -80,6 +80,19 @@ namespace PhotoApp.Tests
                     yield return element;
         }
 
+        /// <summary>Whether an element, made on the main thread, is collected once nothing uses it.</summary>
+        protected static bool Collected(Func<object> create)
+        {
+            WeakReference weak = Run(() => new WeakReference(create()));
+            AppHost.Settle();
+            for (int i = 0; i < 2; i++)
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
+            return !weak.IsAlive;
+        }
+
         protected static void WaitFor(Func<bool> condition, string what)
         {
             Assert.True(AppHost.WaitFor(condition), "timed out waiting for " + what);

@@ -58,39 +58,43 @@ namespace PhotoApp.Tests
         private static void TapExport() => Tap(Find<StackLayout>(Content, s => s.StyleId == "btnSyncToServer"));
 
         [Fact]
-        public void TwoChosenOfThreeItemsArriveAtTheServerAndAreMarkedSent()
+        public void ThreeChosenOfFourItemsArriveAtTheServerAndAreMarkedSent()
         {
             using var server = StartUnlockedWithServer();
             ProjektItem photo = AddItem(11, "Riss in der Wand", photo: true, voice: true);
             ProjektItem voice = AddItem(11, null, photo: false, voice: true);
             ProjektItem other = AddItem(11, "Tor", photo: true, voice: false);
+            // A photo whose voice note is gone from the cache is sent without it.
+            ProjektItem silent = AddItem(11, "Ohne Ton", photo: true, voice: true);
+            File.Delete(silent.VoicenoteFilename);
             var projects = ViewModel<ProjectViewModel>();
             Execute(projects.OpenProjectCommand, Run(() => projects.ViewProjects.Single()));
             Execute(ViewModel<ProjectItemsViewModel>().FunctionstripeCommand, Function.BilderVersenden);
 
             Assert.IsType<ExportFotoViewModel>(ViewModel<object>());
-            Assert.Equal(3, Rows().Length);
+            Assert.Equal(4, Rows().Length);
             var texts = Rows().SelectMany(r => AppHost.VisibleTexts(r.View)).ToList();
-            Assert.Equal(3, texts.Count(t => t == "1042 Neubau Halle"));
+            Assert.Equal(4, texts.Count(t => t == "1042 Neubau Halle"));
             Assert.Contains("Riss in der Wand", texts);
             Assert.Contains("Sprachnotiz", texts);
             foreach (ViewCell row in Rows().Where(r => r.BindingContext is UploadContainer c && c.Item != other))
                 Tap(Run(() => row.View));
-            Assert.Equal(2, Rows().Count(r => Run(() => Find<Image>(r.View, i => i.IsVisible && i.HeightRequest == 40)) != null));
+            Assert.Equal(3, Rows().Count(r => Run(() => Find<Image>(r.View, i => i.IsVisible && i.HeightRequest == 40)) != null));
 
             TapExport();
             WaitFor(() => Drawer.ViewContent.BindingContext is ProjectViewModel, "the return to Projekte");
             Assert.Empty(Phone.Questions);
             string[] received = Directory.GetDirectories(Path.Combine(server.DataFolder, "items", "1042"));
-            Assert.Equal(2, received.Length);
+            Assert.Equal(3, received.Length);
             string[] files = received.SelectMany(d => Directory.GetFiles(d).Select(Path.GetFileName)).OrderBy(f => f).ToArray();
-            Assert.Equal(new[] { "item.json", "item.json", "photo.jpg", "voicememo.wav", "voicenote.wav", "voicenote.wav" }, files);
+            Assert.Equal(new[] { "item.json", "item.json", "item.json", "photo.jpg", "photo.jpg", "voicememo.wav", "voicenote.wav", "voicenote.wav" }, files);
             Assert.Contains(received, d => File.ReadAllText(Path.Combine(d, "item.json")).Contains("Riss in der Wand"));
 
             Start();
             var items = Run(() => ViewModel<ProjectViewModel>().Model.ProjectItems.ToList());
             Assert.True(items.Single(i => i.IDProjektItem == photo.IDProjektItem).Uploaded);
             Assert.True(items.Single(i => i.IDProjektItem == voice.IDProjektItem).Uploaded);
+            Assert.True(items.Single(i => i.IDProjektItem == silent.IDProjektItem).Uploaded);
             Assert.False(items.Single(i => i.IDProjektItem == other.IDProjektItem).Uploaded);
         }
 

@@ -122,6 +122,9 @@ namespace PhotoApp.Tests
             TapFunction("Notiz");
             Assert.Equal("Riss in der Wand", Run(() => Find<Editor>(Content).Text));
             Assert.False(Run(() => Find<Editor>(Content).IsEnabled));
+
+            // A note view that is no longer used is not kept alive by the app's broadcaster.
+            Assert.True(Collected(() => new PhotoApp.View.ImageNoteView()));
         }
 
         [Fact]

@@ -27,13 +27,17 @@ namespace Plugin.Media.Abstractions
         public int CustomPhotoSize { get; set; } = 100;
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
+        private bool _disposed;
+
         public MediaFile(string path) { Path = path; }
 
         public string Path { get; }
 
-        public Stream GetStream() => File.OpenRead(Path);
+        public Stream GetStream() => _disposed ? throw new ObjectDisposedException(nameof(MediaFile)) : File.OpenRead(Path);
+
+        public void Dispose() => _disposed = true;
     }
 
     public interface IMedia

@@ -328,5 +328,23 @@ namespace PhotoApp.Xtra
             // nothing.
             Broatcast?.Invoke(sender, args);
         }
+
+        /// <summary>
+        /// Subscribes a receiver that the broadcaster holds only weakly, so a view or label that is
+        /// no longer used can be collected; its handler then leaves at the next broadcast.
+        /// </summary>
+        public void AddWeakReceiver<T>(T receiver, Action<T, object, object> handler) where T : class
+        {
+            WeakReference<T> target = new WeakReference<T>(receiver);
+            BroatCastEventHandler weakHandler = null;
+            weakHandler = (sender, args) =>
+            {
+                if (target.TryGetTarget(out T alive))
+                    handler(alive, sender, args);
+                else
+                    Broatcast -= weakHandler;
+            };
+            Broatcast += weakHandler;
+        }
     }
 }

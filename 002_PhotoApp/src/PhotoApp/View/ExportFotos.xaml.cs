@@ -124,8 +124,10 @@ namespace PhotoApp.View
             {
                 Logger.Error("Error uploading ProjectItem, ", fex);
 
-                // The Ja/Nein answer is not read; the method returns false either way.
-                await MainPage.Instanze.DisplayAlert("Achtung", "Fehler beim Übertragen eines Bildes. Das Bild wurde nicht gefunden. Die übrigen Bilder werden weiter übertragen. Sollen diese Einträge automatisch gelöscht werden?", "Ja", "Nein");
+                // "Ja" lets the following uploads mark entries with missing images as done, as
+                // ProjektItem.Upload does; the method returns false either way.
+                ProjektItem.DeleteOnImageMissing = await MainPage.Instanze.DisplayAlert("Achtung", "Fehler beim Übertragen eines Bildes. Das Bild wurde nicht gefunden. Die übrigen Bilder werden weiter übertragen. Sollen diese Einträge automatisch gelöscht werden?", "Ja", "Nein");
+                ProjektItem.DeleteOnImageMissingChecked = true;
 
                 return false;
             }

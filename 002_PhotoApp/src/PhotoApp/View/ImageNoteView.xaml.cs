@@ -21,9 +21,8 @@ namespace PhotoApp.View
         public ImageNoteView()
         {
             InitializeComponent();
-            // This handler is never unsubscribed here, so the shared broadcaster keeps this view
-            // alive.
-            PhotoApp.Xtra.AppBroatcast.Current.Broatcast += AppBroatcast;
+            // The shared broadcaster holds this view only weakly, so it does not keep it alive.
+            PhotoApp.Xtra.AppBroatcast.Current.AddWeakReceiver(this, (view, sender, args) => view.AppBroatcast(sender, args));
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -62,9 +61,10 @@ namespace PhotoApp.View
 
         protected override void OnSizeAllocated(double width, double height)
         {
-            // The view height is remembered as a maximum so that shrinking layouts do not ratchet
-            // the editor area down.
-            if (height > _maxViewHieght)
+            // The view height is remembered as a maximum while the keyboard is shown, so that
+            // shrinking layouts do not ratchet the editor area down; without a keyboard the
+            // current height counts, so a rotation to landscape shrinks it.
+            if (height > _maxViewHieght || _currentKeyboardHight == 0)
             {
                 _maxViewHieght = height;
             }

@@ -64,8 +64,8 @@ namespace PhotoApp.ViewModel
 				new PhotoSize() { Name = "50 %", Value = 50 },
 				new PhotoSize() { Name = "25 %", Value = 25 }
 			};
-			// Same rule for Appsettings_Camera_Compression: the stored Compression must be exactly
-			// 0, 25, 50 or 75, or Single throws.
+			// Appsettings_Camera_Compression shows one of these or, for a Compression that the
+			// quality slider set to another value, none.
 			PhotoCompressions = new List<PhotoCompression>()
 			{
 				new PhotoCompression { Name = "0 %", Value = 0 },
@@ -79,12 +79,11 @@ namespace PhotoApp.ViewModel
 				1, 1.1, 1.2, 1.3, 1.4, 1.5, 1.6, 1.7, 1.8, 1.9,
 				2
 			};
-			// 2.8 appears twice, so a picker bound to this list shows that entry twice.
 			FontFactorSelection = new List<double>()
 			{
 				0.3, 0.4, 0.5, 0.6, 0.7, 0.8, 0.9,
 				1, 1.1, 1.2, 1.3, 1.4, 1.5, 1.6, 1.7, 1.8, 1.9,
-				2, 2.1, 2.2, 2.3, 2.4, 2.5, 2.6, 2.7, 2.8, 2.8,
+				2, 2.1, 2.2, 2.3, 2.4, 2.5, 2.6, 2.7, 2.8,
 				2.9, 3
 			};
 			NewCameraThumbnailSizes = new List<int>()
@@ -490,7 +489,7 @@ namespace PhotoApp.ViewModel
 		{
 			get
 			{
-				return PhotoCompressions.Single(x => x.Value == AppSettings.CamaraSettings.Compression);
+				return PhotoCompressions.SingleOrDefault(x => x.Value == AppSettings.CamaraSettings.Compression);
 			}
 			set
 			{
@@ -521,8 +520,8 @@ namespace PhotoApp.ViewModel
 			{
 				CameraOption camaraSettings = AppSettings.CamaraSettings;
 				camaraSettings.Compression = 100 - value;
-				// Compression values below 20 are clamped; note this can store values other than
-				// 0/25/50/75, which Appsettings_Camera_Compression's Single cannot match.
+				// Compression values below 20 are clamped; this can store values other than
+				// 0/25/50/75, for which Appsettings_Camera_Compression is null.
 				if (camaraSettings.Compression < 20)
 				{
 					camaraSettings.Compression = 20;

@@ -46,18 +46,18 @@ namespace PhotoApp.ViewModel
         }
 
         /// <summary>
-        /// The function stripe is refreshed before CurrentItem is set, so an entry from any caller
+        /// The function stripe is refreshed after CurrentItem is set; an entry from any caller
         /// other than ProjektItems keeps the previous item and skips base.OnEnter.
         /// </summary>
         public override void OnEnter(Viewtype caller, object param)
         {
-            OnPropertyChanged(nameof(Functions));
             if (caller == Viewtype.ProjektItems)
             {
                 CurrentItem = (ProjektItem)param;
 
                 base.OnEnter(caller, param);
             }
+            OnPropertyChanged(nameof(Functions));
         }
 
         /// <summary>

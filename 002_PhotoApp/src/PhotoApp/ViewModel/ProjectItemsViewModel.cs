@@ -164,16 +164,18 @@ namespace PhotoApp.ViewModel
                         {
                             result = await CrossMedia.Current.TakePhotoAsync(mediaSettings);
 
-                            // The view is hidden during capture and unhidden once the loop ends.
-                            // An exception skips UnhideAll, because that call sits inside the same
-                            // try.
+                            // The view is hidden during capture and unhidden once the loop ends,
+                            // or by the catch below when an exception ends it.
                             MyView.HideAll();
 
                             if (result != null)
                             {
-                                Stream s = result.GetStream();
                                 MemoryStream ms = new MemoryStream();
-                                CopyStream(s, ms);
+                                // The photo stream and the media file are released before the
+                                // original is deleted.
+                                using (Stream s = result.GetStream())
+                                    CopyStream(s, ms);
+                                result.Dispose();
 
                                 // A full copy and a thumbnail are written to the cache, so the
                                 // item no longer depends on the plugin's file.
@@ -211,6 +213,7 @@ namespace PhotoApp.ViewModel
             catch (Exception e)
             {
                 Logger.Error($"ProjectItems takePhoto ", e);
+                MyView.UnhideAll();
             }
         }
 
@@ -221,13 +224,13 @@ namespace PhotoApp.ViewModel
             {
                 // Each read rewrites PhotoFilename to the cache directory plus the last segment of
                 // ImagePath, starting with '/'. For example, ".../x/123.jpg" becomes
-                // CacheDirectory + "/123.jpg". An ImagePath without '/' keeps the whole string; an item
-                // without a photo (a voice note) keeps its names.
+                // CacheDirectory + "/123.jpg". An item whose ImagePath has no '/', or without a photo
+                // (a voice note), keeps its names.
                 var ortedProjectItems = Model.ProjectItems.ViewCollection.OrderByDescending(x => x.CreationTime).ToList();
 
                 foreach (var Photo in ortedProjectItems)
                 {
-                    if (Photo.ImagePath == null)
+                    if (Photo.ImagePath == null || Photo.ImagePath.LastIndexOf('/') < 0)
                         continue;
                     string imagepathlastword =  Photo.ImagePath.Substring(Photo.ImagePath.LastIndexOf('/'));
                     Photo.PhotoFilename = FileSystem.CacheDirectory + imagepathlastword;
@@ -266,10 +269,10 @@ namespace PhotoApp.ViewModel
                     {
                         if (File.Exists(MediaFile.Path) && File.Exists(MediaFile.PreviewPath))
                         {
-                            // The current tick count names both the photo and its thumbnail, for
-                            // example "638…_thumbnail.jpg". Two files picked within the same tick
-                            // would collide.
-                            string ticksString = DateTime.Now.Ticks.ToString().ToString();
+                            // The current tick count plus the file's place in the pick names both
+                            // the photo and its thumbnail, for example "638…_thumbnail.jpg", so two
+                            // files picked within the same tick do not collide.
+                            string ticksString = (DateTime.Now.Ticks + e.IndexOf(MediaFile)).ToString().ToString();
 
                             string filename = Path.Combine(FileSystem.CacheDirectory,ticksString + ".jpg");
                             File.Move(MediaFile.Path, filename);

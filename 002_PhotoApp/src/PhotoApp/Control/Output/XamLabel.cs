@@ -15,10 +15,12 @@ namespace PhotoApp.Control.Output
     public class XamLabel : ScalableLabel
     {
         private bool _inizialized;
+        private double _unscaledFontSize;
 
         public XamLabel()
         {
-            AppBroatcast.Current.Broatcast += AppBroatcastReseived;
+            // The broadcaster holds this label only weakly, so it does not keep the label alive.
+            AppBroatcast.Current.AddWeakReceiver(this, (label, sender, args) => label.AppBroatcastReseived(sender, args));
 
             if (AppSettings.BoldFont)
                 FontAttributes = FontAttributes.Bold;
@@ -26,12 +28,14 @@ namespace PhotoApp.Control.Output
 
         protected override void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
-            // Only the first FontSize change is scaled. The flag is set before multiplying,
-            // because the multiply raises FontSize again and would otherwise scale repeatedly. For
-            // example, a factor of 1.2 turns 14 into 16.8. iOS keeps its unscaled size.
+            // Only the first FontSize change is scaled, and the unscaled size is kept for later
+            // factor changes. The flag is set before multiplying, because the multiply raises
+            // FontSize again and would otherwise scale repeatedly. For example, a factor of 1.2
+            // turns 14 into 16.8. iOS keeps its unscaled size.
             if (!_inizialized && propertyName == "FontSize")
             {
                 _inizialized = true;
+                _unscaledFontSize = FontSize;
 
                 if (Device.RuntimePlatform != Device.iOS)
                     FontSize *= AppSettings.FontFactor;
@@ -44,12 +48,19 @@ namespace PhotoApp.Control.Output
         private void AppBroatcastReseived(object sender, object args)
         {
             // Acts only when the sender is the string "AppSettings" and args names the setting
-            // that changed.
-            if (sender != null && sender is string && (sender as string).Equals("AppSettings") && args != null && args is string && (args as string).Equals("BoldFont") && AppSettings.BoldFont && !DisableBoldable)
-                FontAttributes = FontAttributes.Bold;
+            // that changed. A new factor applies to the unscaled size.
+            if (sender != null && sender is string && (sender as string).Equals("AppSettings") && args != null && args is string && (args as string).Equals("BoldFont") && !DisableBoldable)
+                FontAttributes = AppSettings.BoldFont ? FontAttributes.Bold : FontAttributes.None;
 
             if (sender != null && sender is string && (sender as string).Equals("AppSettings") && args != null && args is string && (args as string).Equals("FontFactor") && Device.RuntimePlatform != Device.iOS)
-                FontSize *= AppSettings.FontFactor;
+            {
+                if (!_inizialized)
+                {
+                    _inizialized = true;
+                    _unscaledFontSize = FontSize;
+                }
+                FontSize = _unscaledFontSize * AppSettings.FontFactor;
+            }
 
         }
     }

@@ -169,8 +169,8 @@ namespace PhotoApp.LocalDatabase.Entry
                     cacheImg = FileSystem.CacheDirectory + imgname;
                 }
                 // The item counts as a photo whenever a photo name is set, and otherwise as a
-                // voice note. Voice note bytes are also sent separately in VoicenoteData. A
-                // location is sent only when both coordinates are set.
+                // voice note. Voice note bytes are also sent separately in VoicenoteData when that
+                // file exists. A location is sent only when both coordinates are set.
                 var item = new CodexApiClient.Api.Models.ProjektItem()
                 {
                     Textnote = TextNote,
@@ -180,7 +180,7 @@ namespace PhotoApp.LocalDatabase.Entry
                     Creationtime = CreationTime,
                     Repair = project.Reparatur == null? false: project.Reparatur.Value,
                     ProjektNr = project.PrjNr,
-                    VoicenoteData = !string.IsNullOrEmpty(VoicenoteFilename) && !string.IsNullOrEmpty(System.IO.Path.Combine(FileSystem.CacheDirectory, VoicenoteFilename)) ? System.IO.File.ReadAllBytes(System.IO.Path.Combine(FileSystem.CacheDirectory, VoicenoteFilename)) : null
+                    VoicenoteData = !string.IsNullOrEmpty(VoicenoteFilename) && System.IO.File.Exists(System.IO.Path.Combine(FileSystem.CacheDirectory, VoicenoteFilename)) ? System.IO.File.ReadAllBytes(System.IO.Path.Combine(FileSystem.CacheDirectory, VoicenoteFilename)) : null
                 };
                 var ret = (await Server.SendProjektItem(item));
                 // A null or empty reply means success. Any other text is the server's error
