@@ -14,7 +14,7 @@ namespace CalneVel.Navigation
     /// </summary>
     public class Provider<EViewType> where EViewType : Enum
     {
-        public static ILogger Logger = DependencyService.Get<ILogManager>().GetLog("C:\\Users\\devuser\\Documents\\Repositories\\Codex\\trunk\\FotoApp\\PhotoApp\\PhotoApp\\Navigation\\Provider.cs");
+        public static ILogger Logger = DependencyService.Get<ILogManager>().GetLog();
 
         private XView<EViewType> current_view = null;
 

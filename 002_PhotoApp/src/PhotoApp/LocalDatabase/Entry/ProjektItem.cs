@@ -16,7 +16,7 @@ namespace PhotoApp.LocalDatabase.Entry
 {
     public class ProjektItem : INotifyPropertyChanged, IEntry
     {
-        public static CalneVel.Xtra.Logging.ILogger Logger = DependencyService.Get<CalneVel.Xtra.Logging.ILogManager>().GetLog("C:\\Users\\user\\Documents\\Repositories\\Codex\\trunk\\FotoApp\\PhotoApp\\PhotoApp\\LocalDatabase\\Entry\\LocalProjektItem.cs");
+        public static CalneVel.Xtra.Logging.ILogger Logger = DependencyService.Get<CalneVel.Xtra.Logging.ILogManager>().GetLog();
         /// <summary>
         /// Callers cannot await this method, so the coordinates arrive later. If there is no last
         /// known location, the null access is caught and the coordinates keep their previous

@@ -25,7 +25,7 @@ namespace PhotoApp.LocalDatabase.Syncronisation
         public event ViewChangedEventHandler ViewChanged;
         public delegate void ViewChangedEventHandler();
 
-        public static CalneVel.Xtra.Logging.ILogger Logger = DependencyService.Get<CalneVel.Xtra.Logging.ILogManager>().GetLog("C:\\Users\\user\\Documents\\Repositories\\Codex\\trunk\\FotoApp\\PhotoApp\\PhotoApp\\LocalDatabase\\Syncronisation\\SyncronizedObservableCollection.cs");
+        public static CalneVel.Xtra.Logging.ILogger Logger = DependencyService.Get<CalneVel.Xtra.Logging.ILogManager>().GetLog();
 
         public SyncronizedObservableCollection() : base()
         {
