@@ -462,7 +462,7 @@ namespace PhotoApp.ViewModel
 		{
 			get
 			{
-				if (Device.RuntimePlatform == "iOS")
+				if (Device.RuntimePlatform == Device.iOS)
 				{
 					return true;
 				}

@@ -94,7 +94,7 @@ namespace PhotoApp.ViewModel
 			bool discard = false;
 			// iOS asks through an action sheet with a discard entry; other platforms use a yes/no
 			// dialog where the second button, "Ja", means discard.
-			if (Device.RuntimePlatform == "iOS")
+			if (Device.RuntimePlatform == Device.iOS)
 			{
 				string[] icons = new string[1];
 				icons[0] = "Alles verwerfen";

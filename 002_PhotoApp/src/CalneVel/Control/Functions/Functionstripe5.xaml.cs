@@ -101,7 +101,7 @@ namespace CalneVel.Control.Functions
                 // Only iOS screens taller than 2435 in the units returned by
                 // MainDisplayInfo.Height get 25 units of bottom margin; all other devices keep no
                 // margin.
-                if (DeviceDisplay.MainDisplayInfo.Height > 2435 && Device.RuntimePlatform == "iOS")
+                if (DeviceDisplay.MainDisplayInfo.Height > 2435 && Device.RuntimePlatform == Device.iOS)
                 {
                     mainControl.Margin = new Thickness(0, 0, 0, 25);
                 }

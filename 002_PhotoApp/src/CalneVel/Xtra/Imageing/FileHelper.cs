@@ -22,7 +22,7 @@ namespace CalneVel.Xtra.Imageing
             
 
             // Only on iOS the bytes are rotated via the platform service before saving.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 using (MemoryStream originalStream = new MemoryStream(image))
                 {
