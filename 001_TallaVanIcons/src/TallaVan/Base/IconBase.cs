@@ -128,8 +128,6 @@ namespace TallaVan.Base
         {
             if (!(bindable is IconBase control))
                 return;
-
-            double doubleValue = (double)newValue;
         }
 
         public static readonly BindableProperty LQSizeProperty = BindableProperty.Create(propertyName: "LQSize", returnType: typeof(double), declaringType: typeof(IconBase), defaultValue: 0d, defaultBindingMode: BindingMode.TwoWay, propertyChanged: OnLQSizePropertyChanged);
@@ -144,8 +142,6 @@ namespace TallaVan.Base
         {
             if (!(bindable is IconBase control))
                 return;
-
-            double doubleValue = (double)newValue;
         }
 
 

@@ -149,11 +149,11 @@ namespace CalneVel.Navigation
                         // shown anew, and its entry leaves the history.
                         this.current_view.ViewModel.OnLeave(this.current_view.Type);
                         this.ClosePopUp();
-                        XView<EViewType> t = this.current_view;
+                        XView<EViewType> closedPopup = this.current_view;
                         // Throws on an empty history; the catch then only logs.
                         this.current_view = this.views.Single(x => x.Type.Equals(this.view_history.Last()));
                         PopFromBackstack();
-                        this.current_view.ViewModel.OnEnter(t.Type, null);
+                        this.current_view.ViewModel.OnEnter(closedPopup.Type, null);
                     }
                     else
                     {
@@ -164,8 +164,7 @@ namespace CalneVel.Navigation
                         else ShowView(view_history.Last(), null, true, TransitionDirection.LeftFromBack);
                         // Trimming happens after ShowView, which does not touch history in this
                         // call.
-                        int max = this.view_history.Count();
-                        this.view_history = view_history.Take(max - 1).ToList();
+                        this.view_history = view_history.Take(view_history.Count() - 1).ToList();
                     }
                 }
                 else

@@ -30,7 +30,7 @@ namespace CalneVel.Control.Camera
             WithFlash = withFlash;
             CompressionQuality = compression;
         }
-        public delegate void PictureGrabbedEventArgs(byte[] imagepath,int orientation);
+        public delegate void PictureGrabbedEventArgs(byte[] picture,int orientation);
         public event PictureGrabbedEventArgs PictureGrabbed;
         public delegate void GrabPictureEventArgs(int orientationAngle);
         public event GrabPictureEventArgs GrabPicture;

@@ -12,11 +12,11 @@ namespace CalneVel.Control.Functions
     {
         public static readonly BindableProperty FunctionsProperty = BindableProperty.Create("Functions",
              typeof(List<FunctionstripeFunction>), typeof(Functionstripe3), null, BindingMode.OneWay,
-            null, new BindableProperty.BindingPropertyChangedDelegate(OnFunctionsPropertyChanged));
+            null, OnFunctionsPropertyChanged);
 
         public static readonly BindableProperty FunctionCommandProperty = BindableProperty.Create("FunctionCommand",
              typeof(ICommand), typeof(Functionstripe3), null, BindingMode.OneWay,
-            null, new BindableProperty.BindingPropertyChangedDelegate(OnFunctionCommandPropertyChanged));
+            null, OnFunctionCommandPropertyChanged);
 
 
         public Functionstripe3()
@@ -144,9 +144,8 @@ namespace CalneVel.Control.Functions
             if (control == null)
                 return;
 
-            // The new command is only cast here; the click handlers read FunctionCommand when
-            // clicked, so a changed command takes effect without any update.
-            ICommand newFunction = (ICommand)newValue;
+            // The click handlers read FunctionCommand when clicked, so a changed command takes
+            // effect without any update.
         }
 
 

@@ -88,7 +88,6 @@ namespace CalneVel.Control.Functions
             {
                 return;
             }
-            ICommand command = (ICommand)newValue;
         }
 
         public Functionstripe5()

@@ -30,7 +30,6 @@ namespace CalneVel.Control.Input
             var control = bindable as LabeledDatePicker;
             if (control == null)
                 return;
-            var NewValue = (bool)newValue;
            
             
 
@@ -60,7 +59,7 @@ namespace CalneVel.Control.Input
 
 
         public static readonly BindableProperty DateProperty =
-          BindableProperty.Create("Date", typeof(DateTime?), typeof(LabeledDatePicker), null, BindingMode.TwoWay, null, OnTimePropertyChanged);
+          BindableProperty.Create("Date", typeof(DateTime?), typeof(LabeledDatePicker), null, BindingMode.TwoWay, null, OnDatePropertyChanged);
         public DateTime? Date
         {
             get => (DateTime?)GetValue(DateProperty);
@@ -75,7 +74,7 @@ namespace CalneVel.Control.Input
         /// A non-null Date replaces the inner picker with a new one showing that day. A null Date
         /// only shows the cover.
         /// </summary>
-        public static void OnTimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        public static void OnDatePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var thiscontrol = bindable as LabeledDatePicker;
             if (thiscontrol == null)
@@ -103,18 +102,17 @@ namespace CalneVel.Control.Input
                         // Picker changes are ignored while Date is null, since there is then no
                         // time of day to keep.
                         if (thiscontrol.Date.HasValue)
-                            if (thiscontrol.Date.HasValue)
                         {
 
 
                             try
                             {
                                 thiscontrol.dateblocker = true;
-                                var newtime = ((sender as CleanDatePicker).Date);
+                                var newDate = ((sender as CleanDatePicker).Date);
                                 // Takes the day from the picker and the time from the current
                                 // Date: 14:30:05 stays 14:30:05 on the picked day. Milliseconds
                                 // are lost.
-                                thiscontrol.Date = new DateTime(newtime.Year, newtime.Month, newtime.Day, thiscontrol.Date.Value.Hour, thiscontrol.Date.Value.TimeOfDay.Minutes, thiscontrol.Date.Value.TimeOfDay.Seconds);
+                                thiscontrol.Date = new DateTime(newDate.Year, newDate.Month, newDate.Day, thiscontrol.Date.Value.Hour, thiscontrol.Date.Value.TimeOfDay.Minutes, thiscontrol.Date.Value.TimeOfDay.Seconds);
                                 thiscontrol.dateblocker = false;
                             }
                             catch (Exception)

@@ -31,7 +31,6 @@ namespace CalneVel.Control.Input
             var thiscontrol = bindable as LabeledTimePicker;
             if (thiscontrol == null)
                 return;
-            var value = (bool)newValue;
         }
 
         public static readonly BindableProperty LabelProperty = BindableProperty.Create("Label", typeof(string), typeof(LabeledTimePicker), defaultBindingMode: BindingMode.TwoWay, propertyChanged: OnLabelPropertyChanged);

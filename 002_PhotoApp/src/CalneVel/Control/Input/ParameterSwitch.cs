@@ -37,7 +37,6 @@ namespace CalneVel.Control.Input
             var thiscontrol = (ParameterSwitch)bindable;
             if (thiscontrol == null)
                 return;
-            var value = (ICommand)newValue;
         }
     }
 

@@ -38,7 +38,6 @@ namespace CalneVel.Control.Input
             {
                 return;
             }
-            var action = (ICommand)newValue;
         }
 
         public static readonly BindableProperty TextProperty = BindableProperty.Create(propertyName: "Text",
@@ -55,17 +54,17 @@ namespace CalneVel.Control.Input
 
         public static void OnTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var WatermarkEdit = bindable as SearchEntry;
-            if (WatermarkEdit == null)
+            var control = bindable as SearchEntry;
+            if (control == null)
             {
                 return;
             }
             var newText = (string)newValue;
             // Only push differing text into the entry, because setting it raises
             // Handle_TextChanged, which writes Text again.
-            if (newText != WatermarkEdit.SeachrEntry.Text)
+            if (newText != control.SeachrEntry.Text)
             {
-                WatermarkEdit.SeachrEntry.Text = newText;
+                control.SeachrEntry.Text = newText;
             }
         }
 

@@ -21,7 +21,6 @@ namespace CalneVel.Control.Output
         public static void OnIsScallingPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is ScalableLabel)) return;
-            var value = (bool)newValue;
         }
 
 
@@ -56,7 +55,6 @@ namespace CalneVel.Control.Output
         public static void OnDisableBoldablePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (!(bindable is ScalableLabel)) return;
-            var value = (bool)newValue;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace CalneVel.Xtra.UI
         /// <summary>
         /// Single shared instance created at type load; the lock in Current only guards the read.
         /// </summary>
-        private static readonly FontScale _appBroatcast = new FontScale();
+        private static readonly FontScale _instance = new FontScale();
 
         private static readonly Object _instanceLock = new Object();
 
@@ -24,7 +24,7 @@ namespace CalneVel.Xtra.UI
             {
                 lock (_instanceLock)
                 {
-                    return _appBroatcast;
+                    return _instance;
                 }
             }
         }
