@@ -43,7 +43,7 @@ namespace PhotoApp.Host
                 ((IPageController)App.MainPage).SendAppearing();
                 App.MainPage.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
             });
-            if (!WaitFor(() => ((MainPage)App.MainPage)._rendered))
+            if (!WaitFor(() => ((MainPage)App.MainPage).Rendered))
                 throw new TimeoutException("the app showed no screen");
             Settle();
             return App;

@@ -25,6 +25,6 @@ namespace PhotoApp
         /// <summary>
         /// Gallery picker of the platform, handed in by the host.
         /// </summary>
-        public IMultiMediaPickerService _multiMediaPickerService;
+        public IMultiMediaPickerService MultiMediaPickerService;
     }
 }

@@ -26,7 +26,7 @@ namespace PhotoApp
         private readonly AppModel _appmodel;
         private bool _inizialized;
 
-        public bool _rendered { get; set; }
+        public bool Rendered { get; set; }
 
         /// <summary>
         /// Set in the constructor. A second MainPage would replace the earlier instance.
@@ -71,7 +71,7 @@ namespace PhotoApp
             _appmodel = new AppModel(_nav);
 
             // Android Galerie und Aufnahme
-            _appmodel._multiMediaPickerService = multiMediaPickerService;
+            _appmodel.MultiMediaPickerService = multiMediaPickerService;
 
             // Beim Anzeigen der Page
             this.Appearing += Handle_Appearing;
@@ -202,10 +202,10 @@ namespace PhotoApp
                 // This runs only for the first view shown. It sets the sync header to none and
                 // hides the loader that has been showing since start-up. Later calls leave the
                 // loader to ShowHideLoading.
-                if (!_rendered)
+                if (!Rendered)
                 {
                     // Loader-Ausblenden
-                    _rendered = true;
+                    Rendered = true;
                     appDrawer.SyncZustand = SyncHeaderZustand.none;
                     loader.IsVisible = false;
                 }

@@ -22,7 +22,7 @@ namespace PhotoApp.View
         {
             InitializeComponent();
             // The shared broadcaster holds this view only weakly, so it does not keep it alive.
-            PhotoApp.Xtra.AppBroatcast.Current.AddWeakReceiver(this, (view, sender, args) => view.AppBroatcast(sender, args));
+            PhotoApp.Xtra.AppBroatcast.Current.AddWeakReceiver(this, (view, sender, args) => view.OnAppBroatcast(sender, args));
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -33,7 +33,7 @@ namespace PhotoApp.View
             });
         }
 
-        private void AppBroatcast(object sender, object args)
+        private void OnAppBroatcast(object sender, object args)
         {
             // Only keyboard height reports are handled; any other sender is ignored, and args must
             // then be a boxed double.
@@ -51,10 +51,10 @@ namespace PhotoApp.View
                 // While the keyboard is shown, the largest height ever reported is subtracted, so
                 // a smaller later report never enlarges the area; a report of 0 restores full
                 // height.
-                double _elementsShift = _currentKeyboardHight == 0 ? 0 : _keyboardMaxHight;
+                double elementsShift = _currentKeyboardHight == 0 ? 0 : _keyboardMaxHight;
                 // Example: view 800, keyboard max 300 gives 800 - 300 - 20 = 480; clamped at 0 if
                 // the keyboard exceeds the view.
-                editor_scoller.HeightRequest = Math.Max(_maxViewHieght - _elementsShift - 20, 0);
+                editor_scoller.HeightRequest = Math.Max(_maxViewHieght - elementsShift - 20, 0);
             }
             return;
         }
@@ -68,8 +68,8 @@ namespace PhotoApp.View
             {
                 _maxViewHieght = height;
             }
-            double _elementsShift = _currentKeyboardHight == 0 ? 0 : _keyboardMaxHight;
-            editor_scoller.HeightRequest = Math.Max(_maxViewHieght - _elementsShift - 20, 0);
+            double elementsShift = _currentKeyboardHight == 0 ? 0 : _keyboardMaxHight;
+            editor_scoller.HeightRequest = Math.Max(_maxViewHieght - elementsShift - 20, 0);
             base.OnSizeAllocated(width, height);
         }
     }

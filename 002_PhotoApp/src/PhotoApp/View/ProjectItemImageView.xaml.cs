@@ -78,11 +78,10 @@ namespace PhotoApp.View
                 if ((BindingContext as ProjectItemImageViewModel).CurrentItem.IsReadonly == false)
                 {
                     (BindingContext as ProjectItemImageViewModel).Navigation.ShowLoading("speichern...");
-                    MemoryStream ms = new MemoryStream();
                     // The editor's stream is copied into memory before the handler returns to the
                     // main thread, so the command gets a stream positioned at 0 that it can read
                     // on its own.
-                    file = await CopyStream(args.Stream, ms);
+                    file = await CopyStream(args.Stream, new MemoryStream());
                 }
 
                 // SaveImageCommand runs on the main thread because this handler resumes after an

@@ -80,8 +80,8 @@ namespace PhotoApp.ViewModel
 
             // The handler is removed before it is added, so repeated entries subscribe only once
             // and each gallery pick adds its items once.
-            Model._multiMediaPickerService.OnMediaPickedCompleted -= _multiMediaPickerService_OnMediaPickedCompleted;
-            Model._multiMediaPickerService.OnMediaPickedCompleted += _multiMediaPickerService_OnMediaPickedCompleted;
+            Model.MultiMediaPickerService.OnMediaPickedCompleted -= _multiMediaPickerService_OnMediaPickedCompleted;
+            Model.MultiMediaPickerService.OnMediaPickedCompleted += _multiMediaPickerService_OnMediaPickedCompleted;
         }
 
         public override void OnLeave(Viewtype destination)
@@ -202,7 +202,7 @@ namespace PhotoApp.ViewModel
                 {
                     try
                     {
-                        await Model._multiMediaPickerService.PickPhotosAsync();
+                        await Model.MultiMediaPickerService.PickPhotosAsync();
                     }
                     catch (Exception e)
                     {

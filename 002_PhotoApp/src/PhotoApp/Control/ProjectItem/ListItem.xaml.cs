@@ -31,16 +31,16 @@ namespace PhotoApp.Control.ProjectItem
 
         public static void OnItemPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            ListItem owner = bindable as ListItem;
+            ListItem control = bindable as ListItem;
 
-            if (owner == null)
+            if (control == null)
             {
                 return;
             }
 
             // Once a child entry exists, later changes to Item are ignored, so the view keeps
             // showing the first non-null item it was given.
-            if (owner.owner.Children.Count > 0)
+            if (control.owner.Children.Count > 0)
             {
                 return;
             }
@@ -52,11 +52,11 @@ namespace PhotoApp.Control.ProjectItem
                 // A null or empty PhotoFilename means a voice recording entry.
                 if (!String.IsNullOrEmpty(item.PhotoFilename))
                 {
-                    owner.owner.Children.Add(new PictureItem { Item = item });
+                    control.owner.Children.Add(new PictureItem { Item = item });
                 }
                 else
                 {
-                    owner.owner.Children.Add(new VoiceItem { Item = item });
+                    control.owner.Children.Add(new VoiceItem { Item = item });
                 }
             }
         }

@@ -52,11 +52,11 @@ namespace PhotoApp.Control.ProjectItem
         {
             var control = bindable as PictureItem;
             if (control == null) return;
-            var ggt = (ProjektItem)newValue;
+            var item = (ProjektItem)newValue;
             // A null Item returns early, so the previous item stays as BindingContext and the
             // icons keep its colours.
-            if (ggt != null)
-                control.BindingContext = ggt;
+            if (item != null)
+                control.BindingContext = item;
             else return;
         }
     }
