@@ -134,14 +134,14 @@ namespace PhotoApp.ViewModel
 			// Returns null for an unknown resource name, which makes the StreamReader constructor
 			// throw; the command has no catch.
 			Stream stream = typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream(manifestResourceInfo);
-			string xx = "";
+			string text = "";
 
 			using (var reader = new StreamReader(stream))
 			{
-				xx = reader.ReadToEnd();
+				text = reader.ReadToEnd();
 			}
 
-			CurrentTxt = xx;
+			CurrentTxt = text;
 		}
 
 		public ICommand OpenLogCommand
@@ -293,7 +293,6 @@ namespace PhotoApp.ViewModel
 			OnPropertyChanged(nameof(Appsettings_Camera_UseMultiCameraModul));
 			OnPropertyChanged(nameof(Appsettings_NewCameraThumbnailSize));
 
-			string[] f = Directory.GetFiles(FileSystem.CacheDirectory);
 		}
 
 		/// <summary>
@@ -323,8 +322,7 @@ namespace PhotoApp.ViewModel
 				var folder = new DirectoryInfo(FileSystem.CacheDirectory);
 				// Sum over Length in bytes; for example two files of 1500 and 2500 bytes give
 				// 4000.
-				long ksize = folder.EnumerateFiles("*.jpg").Sum(x => x.Length);
-				return ksize;
+				return folder.EnumerateFiles("*.jpg").Sum(x => x.Length);
 			}
 		}
 
@@ -349,8 +347,7 @@ namespace PhotoApp.ViewModel
 					return 0;
 				}
 				var folder = new DirectoryInfo(FileSystem.CacheDirectory);
-				long ksize = folder.EnumerateFiles("*.wav").Sum(x => x.Length);
-				return ksize;
+				return folder.EnumerateFiles("*.wav").Sum(x => x.Length);
 			}
 		}
 		public int LocalLogFilesCount
@@ -374,8 +371,7 @@ namespace PhotoApp.ViewModel
 					return 0;
 				}
 				var folder = new DirectoryInfo(FileSystem.CacheDirectory);
-				long ksize = folder.EnumerateFiles("*.txt").Sum(x => x.Length);
-				return ksize;
+				return folder.EnumerateFiles("*.txt").Sum(x => x.Length);
 			}
 		}
 
@@ -536,9 +532,9 @@ namespace PhotoApp.ViewModel
 			get { return AppSettings.ImageEditorSettings.SaveToAlbum; }
 			set
 			{
-				ImageEditorSettings camaraSettings = AppSettings.ImageEditorSettings;
-				camaraSettings.SaveToAlbum = value;
-				AppSettings.ImageEditorSettings = camaraSettings;
+				ImageEditorSettings imageEditorSettings = AppSettings.ImageEditorSettings;
+				imageEditorSettings.SaveToAlbum = value;
+				AppSettings.ImageEditorSettings = imageEditorSettings;
 				OnPropertyChanged("Appsettings_ImageEditor_SaveToAlbum");
 			}
 		}

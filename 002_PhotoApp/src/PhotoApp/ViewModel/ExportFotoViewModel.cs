@@ -73,10 +73,10 @@ namespace PhotoApp.ViewModel
                     return new List<UploadContainer>();
                 }
 
-				List<ProjektItem> Today = Model.ProjectItems.Where(c => !c.Uploaded).ToList();
+				List<ProjektItem> notUploaded = Model.ProjectItems.Where(c => !c.Uploaded).ToList();
 				List<UploadContainer> templist = new List<UploadContainer>();
 
-				foreach (ProjektItem item in Today)
+				foreach (ProjektItem item in notUploaded)
 				{
 					Projekt projekt = Model.Projekte.Where(c => c.IDProjekt == item.IDProjekt).FirstOrDefault();
 					templist.Add(new UploadContainer(item, projekt));

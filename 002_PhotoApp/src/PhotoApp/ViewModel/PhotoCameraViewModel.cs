@@ -96,9 +96,7 @@ namespace PhotoApp.ViewModel
 			// dialog where the second button, "Ja", means discard.
 			if (Device.RuntimePlatform == Device.iOS)
 			{
-				string[] icons = new string[1];
-				icons[0] = "Alles verwerfen";
-				discard = (await Navigation.CreateActionSheet(null, null, "Abbrechen", icons)) == "Alles verwerfen";
+				discard = (await Navigation.CreateActionSheet(null, null, "Abbrechen", new[] { "Alles verwerfen" })) == "Alles verwerfen";
 			}
 			else
 			{

@@ -153,7 +153,7 @@ namespace PhotoApp.ViewModel
                         StoreCameraMediaOptions mediaSettings = new StoreCameraMediaOptions
                         {
                             SaveToAlbum = AppSettings.CamaraSettings.SaveToAlbum,
-                            AllowCropping = new bool?(AppSettings.CamaraSettings.Cropping),
+                            AllowCropping = AppSettings.CamaraSettings.Cropping,
                             CompressionQuality = AppSettings.CamaraSettings.Compression,
                             PhotoSize = AppSettings.CamaraSettings.PhotoSize,
                             CustomPhotoSize = AppSettings.CamaraSettings.CustomPhotoSize
@@ -272,7 +272,7 @@ namespace PhotoApp.ViewModel
                             // The current tick count plus the file's place in the pick names both
                             // the photo and its thumbnail, for example "638…_thumbnail.jpg", so two
                             // files picked within the same tick do not collide.
-                            string ticksString = (DateTime.Now.Ticks + e.IndexOf(MediaFile)).ToString().ToString();
+                            string ticksString = (DateTime.Now.Ticks + e.IndexOf(MediaFile)).ToString();
 
                             string filename = Path.Combine(FileSystem.CacheDirectory,ticksString + ".jpg");
                             File.Move(MediaFile.Path, filename);

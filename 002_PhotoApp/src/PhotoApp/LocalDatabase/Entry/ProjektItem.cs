@@ -146,8 +146,7 @@ namespace PhotoApp.LocalDatabase.Entry
             {
                 if (AppConstants.DISABLE_UPLOAD_ON_DEMO)
                 {
-                    var ident = AppSettings.DeviceIdent;
-                    if (ident.ToString() == AppConstants.DEMODEVICE_ID)
+                    if (AppSettings.DeviceIdent.ToString() == AppConstants.DEMODEVICE_ID)
                     {
                         // The demo device only waits and marks the item uploaded. Nothing is sent
                         // and nothing is saved.
