@@ -46,6 +46,6 @@ namespace PhotoApp.LocalDatabase
 
         public void UpdateItem(T entry) => Collection.Update(entry);
 
-        public bool DeleteItemAsync(long id) => Collection.Delete(id);
+        public bool DeleteItem(long id) => Collection.Delete(id);
     }
 }

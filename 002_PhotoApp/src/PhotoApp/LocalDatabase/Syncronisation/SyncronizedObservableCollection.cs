@@ -118,7 +118,7 @@ namespace PhotoApp.LocalDatabase.Syncronisation
         {
             lock (addRemove_lock)
             {
-                (entry as System.ComponentModel.INotifyPropertyChanged).PropertyChanged += EntryPropertyChanged;
+                entry.PropertyChanged += EntryPropertyChanged;
                 if (_inizialized)
                 {
                     _entryService.CreateItem(entry); 
@@ -131,8 +131,8 @@ namespace PhotoApp.LocalDatabase.Syncronisation
         {
             lock (addRemove_lock)
             {
-                (entry as System.ComponentModel.INotifyPropertyChanged).PropertyChanged -= EntryPropertyChanged;
-                _entryService.DeleteItemAsync(entry.LocalId);
+                entry.PropertyChanged -= EntryPropertyChanged;
+                _entryService.DeleteItem(entry.LocalId);
                 base.Remove(entry);
                 OnPropertyChanged(nameof(ViewCollection));
             }
@@ -146,8 +146,8 @@ namespace PhotoApp.LocalDatabase.Syncronisation
             {
                 foreach (var entry in entrys)
                 {
-                    (entry as System.ComponentModel.INotifyPropertyChanged).PropertyChanged -= EntryPropertyChanged;
-                    _entryService.DeleteItemAsync(entry.LocalId);
+                    entry.PropertyChanged -= EntryPropertyChanged;
+                    _entryService.DeleteItem(entry.LocalId);
                     base.Remove(entry);
                 }
                 OnPropertyChanged(nameof(ViewCollection));
@@ -170,11 +170,11 @@ namespace PhotoApp.LocalDatabase.Syncronisation
         /// Persists without raising OnItemChanged or ViewChanged, for changes that raise no
         /// notification of their own, such as Uploaded.
         /// </summary>
-        public void DoSaveOnly(object sender)
+        public void DoSaveOnly(object entry)
         {
             if (_inizialized)
             {
-                _entryService.UpdateItem((T)sender);
+                _entryService.UpdateItem((T)entry);
             }
         }
         /// <summary>
