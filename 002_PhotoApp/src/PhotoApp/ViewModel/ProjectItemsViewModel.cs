@@ -80,8 +80,8 @@ namespace PhotoApp.ViewModel
 
             // The handler is removed before it is added, so repeated entries subscribe only once
             // and each gallery pick adds its items once.
-            Model.MultiMediaPickerService.OnMediaPickedCompleted -= _multiMediaPickerService_OnMediaPickedCompleted;
-            Model.MultiMediaPickerService.OnMediaPickedCompleted += _multiMediaPickerService_OnMediaPickedCompleted;
+            Model.MultiMediaPickerService.OnMediaPickedCompleted -= MultiMediaPickerService_OnMediaPickedCompleted;
+            Model.MultiMediaPickerService.OnMediaPickedCompleted += MultiMediaPickerService_OnMediaPickedCompleted;
         }
 
         public override void OnLeave(Viewtype destination)
@@ -257,7 +257,7 @@ namespace PhotoApp.ViewModel
         /// The picker can raise this event off the UI thread, so the loading overlay and the list
         /// changes are marshalled to the main thread. Empty or null results do nothing.
         /// </summary>
-        private void _multiMediaPickerService_OnMediaPickedCompleted(object sender, System.Collections.Generic.IList<PhotoApp.Xtra.GalleryImagePicker.MediaFile> e)
+        private void MultiMediaPickerService_OnMediaPickedCompleted(object sender, System.Collections.Generic.IList<PhotoApp.Xtra.GalleryImagePicker.MediaFile> e)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
