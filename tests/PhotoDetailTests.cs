@@ -22,7 +22,7 @@ namespace PhotoApp.Tests
         {
             string album = Path.Combine(DataFolder, "album");
             Picture(album, "a.jpg", 800, 600, SKColors.Red);
-            ProjectItemsTests.Phone(null, album, location);
+            SetUpPhone(null, album, location);
             AppModel model = OpenProject();
             Answer("Photoalbum");
             TapFunction("Neues Photo");
@@ -48,9 +48,9 @@ namespace PhotoApp.Tests
             Assert.Equal("Details", Title);
         }
 
-        internal static SKSizeI Size(string jpeg)
+        internal static SKSizeI Size(string path)
         {
-            using var bitmap = SKBitmap.Decode(jpeg);
+            using var bitmap = SKBitmap.Decode(path);
             return new SKSizeI(bitmap.Width, bitmap.Height);
         }
 
@@ -139,7 +139,7 @@ namespace PhotoApp.Tests
             Back();
 
             // The same picture once more, picked where the phone knows no position.
-            ProjectItemsTests.Phone(null, Path.Combine(DataFolder, "album"), null);
+            SetUpPhone(null, Path.Combine(DataFolder, "album"), null);
             Answer("Photoalbum");
             TapFunction("Neues Photo");
             WaitFor(() => Rows.Count == 2, "the picked picture");

@@ -27,7 +27,7 @@ namespace PhotoApp.Tests
         }
 
         /// <summary>The phone's camera, album and position for this test (null: none).</summary>
-        internal static void Phone(string camera, string album, string location)
+        internal static void SetUpPhone(string camera, string album, string location)
         {
             Environment.SetEnvironmentVariable("PHOTOAPP_CAMERA", camera);
             Environment.SetEnvironmentVariable("PHOTOAPP_ALBUM", album);
@@ -61,7 +61,7 @@ namespace PhotoApp.Tests
         internal static void TapFunction(string text) => Tap(Find<ContentButton>(Content, b => Find<Label>(b, l => l.Text == text) != null));
 
         /// <summary>Every question is answered with the button, where it has one.</summary>
-        internal static void Answer(string button) => PhotoApp.Host.Phone.Answer = q => q.Buttons.Contains(button) ? button : q.Buttons.Last();
+        internal static void Answer(string button) => Phone.Answer = q => q.Buttons.Contains(button) ? button : q.Buttons.Last();
 
         internal static List<ProjektItem> Rows => Run(() => ((IEnumerable<ProjektItem>)Find<ListView>(Content).ItemsSource).ToList());
 
@@ -78,7 +78,7 @@ namespace PhotoApp.Tests
             string camera = Path.Combine(DataFolder, "camera");
             foreach (string name in new[] { "1.jpg", "2.jpg", "3.jpg" })
                 Picture(camera, name, 640, 480, SKColors.Red);
-            Phone(camera, null, "48.4;9.99");
+            SetUpPhone(camera, null, "48.4;9.99");
             OpenProject();
 
             Answer("Kamera");
@@ -87,7 +87,7 @@ namespace PhotoApp.Tests
             Tap(ButtonWithText("Auslösen"));
             Answer("Ja");
             Tap(ButtonWithText("abbrechen"));
-            Assert.Equal("Alles verwerfen?", PhotoApp.Host.Phone.Questions.Last().Message);
+            Assert.Equal("Alles verwerfen?", Phone.Questions.Last().Message);
             Assert.Empty(Rows);
 
             // The next visit starts empty: the discarded picture neither shows nor is added.
@@ -120,7 +120,7 @@ namespace PhotoApp.Tests
             string camera = Path.Combine(DataFolder, "camera");
             foreach (string name in new[] { "1.jpg", "2.jpg", "3.jpg" })
                 Picture(camera, name, 1200, 800, SKColors.Blue);
-            Phone(camera, null, null);
+            SetUpPhone(camera, null, null);
             OpenProject();
             Run(() => AppSettings.UseMultiCameraModul = false);
             void PhotoSize(int percent) => Run(() =>
@@ -157,7 +157,7 @@ namespace PhotoApp.Tests
             string album = Path.Combine(DataFolder, "album");
             Picture(album, "a.jpg", 640, 480, SKColors.Green);
             Picture(album, "b.png", 480, 640, SKColors.Green);
-            Phone(null, album, "1.5;2.5");
+            SetUpPhone(null, album, "1.5;2.5");
             OpenProject();
 
             Answer("Photoalbum");
@@ -176,7 +176,7 @@ namespace PhotoApp.Tests
             string album = Path.Combine(DataFolder, "album");
             Picture(album, "a.jpg", 640, 480, SKColors.Green);
             Picture(album, "b.jpg", 640, 480, SKColors.Green);
-            Phone(null, album, null);
+            SetUpPhone(null, album, null);
             AppModel model = OpenProject();
             string voice = Path.Combine(Xamarin.Essentials.FileSystem.CacheDirectory, "v.wav");
             File.WriteAllBytes(voice, new byte[] { 1 });
@@ -203,7 +203,7 @@ namespace PhotoApp.Tests
 
             Answer("Nein");
             TapFunction("Löschen");
-            Assert.Equal("Wirklich alle versendeten Elemente löschen?", PhotoApp.Host.Phone.Questions.Last().Message);
+            Assert.Equal("Wirklich alle versendeten Elemente löschen?", Phone.Questions.Last().Message);
             Assert.Equal(2, Rows.Count);
             Answer("Ja");
             TapFunction("Löschen");

@@ -7,23 +7,23 @@
 // Like every licence server stand-in here it never grants a licence: Active is always false.
 using System.Text.Json;
 
-string data = Environment.GetEnvironmentVariable("CODEXSERVER_DATA");
-if (string.IsNullOrEmpty(data))
-    data = Path.Combine(Path.GetTempPath(), "CodexServer");
-string projectsFile = Path.Combine(data, "projects.json");
-Directory.CreateDirectory(data);
+string dataFolder = Environment.GetEnvironmentVariable("CODEXSERVER_DATA");
+if (string.IsNullOrEmpty(dataFolder))
+    dataFolder = Path.Combine(Path.GetTempPath(), "CodexServer");
+string projectsFile = Path.Combine(dataFolder, "projects.json");
+Directory.CreateDirectory(dataFolder);
 if (!File.Exists(projectsFile))
     File.WriteAllText(projectsFile, "[]");
-var json = new JsonSerializerOptions(JsonSerializerDefaults.Web) { WriteIndented = true };
+var jsonOptions = new JsonSerializerOptions(JsonSerializerDefaults.Web) { WriteIndented = true };
 
 string Folder(params string[] parts)
 {
-    string dir = Path.Combine(new[] { data }.Concat(parts).ToArray());
+    string dir = Path.Combine(new[] { dataFolder }.Concat(parts).ToArray());
     Directory.CreateDirectory(dir);
     return dir;
 }
 string Stamp() => $"{DateTime.Now:yyyyMMdd-HHmmss-fff}-{Guid.NewGuid().ToString("N")[..6]}";
-List<Projekt> Projects() => JsonSerializer.Deserialize<List<Projekt>>(File.ReadAllText(projectsFile), json) ?? new List<Projekt>();
+List<Projekt> Projects() => JsonSerializer.Deserialize<List<Projekt>>(File.ReadAllText(projectsFile), jsonOptions) ?? new List<Projekt>();
 
 // The licence answer tells what the server holds for the device.
 object Status(Guid device)
@@ -31,7 +31,7 @@ object Status(Guid device)
     string file = Path.Combine(Folder("registrations"), device + ".json");
     if (!File.Exists(file))
         return new { Active = false, Info = $"Für dieses Gerät ({device}) liegt keine Registrierung vor." };
-    var r = JsonSerializer.Deserialize<Registrierung>(File.ReadAllText(file), json);
+    var r = JsonSerializer.Deserialize<Registrierung>(File.ReadAllText(file), jsonOptions);
     return new { Active = false, Info = $"Registrierung vom {r.Eingang:dd.MM.yyyy HH:mm} für {r.Firma}, {r.Ort} ({r.Mail}) liegt vor und wird geprüft. Das Gerät ist noch nicht freigeschaltet." };
 }
 
@@ -45,7 +45,7 @@ app.MapPost("/api/registrierung", (Registrierung r) =>
 {
     if (string.IsNullOrWhiteSpace(r.Firma) || string.IsNullOrWhiteSpace(r.Ort) || string.IsNullOrWhiteSpace(r.Mail) || !r.Mail.Contains('@') || r.DeviceId == Guid.Empty)
         return Results.Text("Firma, Ort, E-Mail und Gerätekennung werden benötigt.", statusCode: 400);
-    File.WriteAllText(Path.Combine(Folder("registrations"), r.DeviceId + ".json"), JsonSerializer.Serialize(r with { Eingang = DateTime.Now }, json));
+    File.WriteAllText(Path.Combine(Folder("registrations"), r.DeviceId + ".json"), JsonSerializer.Serialize(r with { Eingang = DateTime.Now }, jsonOptions));
     return Results.Ok(Status(r.DeviceId));
 });
 
@@ -64,7 +64,7 @@ app.MapPost("/api/projektitem", (Item item) =>
         File.WriteAllBytes(Path.Combine(dir, item.Itemtype == 0 ? "photo.jpg" : "voicememo.wav"), item.Data);
     if (item.VoicenoteData?.Length > 0)
         File.WriteAllBytes(Path.Combine(dir, "voicenote.wav"), item.VoicenoteData);
-    File.WriteAllText(Path.Combine(dir, "item.json"), JsonSerializer.Serialize(item with { Data = null, VoicenoteData = null }, json));
+    File.WriteAllText(Path.Combine(dir, "item.json"), JsonSerializer.Serialize(item with { Data = null, VoicenoteData = null }, jsonOptions));
     return Results.Text("");
 });
 

@@ -30,11 +30,11 @@ namespace PhotoApp.Host
                 PhoneCamera.Watch(App.MainPage);
                 // A platform enables each element once its renderer exists (alerts wait for the
                 // page's) and lays the page out at the screen's size; changes then re-lay it out.
-                var enabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                var isPlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 void Enable(Element element)
                 {
                     if (element is VisualElement visual)
-                        enabled.SetValue(visual, true);
+                        isPlatformEnabled.SetValue(visual, true);
                     foreach (Element child in ((IElementController)element).LogicalChildren)
                         Enable(child);
                 }
